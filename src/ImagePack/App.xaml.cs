@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ImagePack
+{
+   public partial class App : Application
+   {
+   }
+}
