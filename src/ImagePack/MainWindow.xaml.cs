@@ -1629,7 +1629,7 @@ namespace ImagePack
             // bin file select
             bf.SelectBinFile( out binPath );
 
-            if (binPath != "")
+            if (binPath != null)
             {
                 System.Windows.Forms.FolderBrowserDialog fd = new System.Windows.Forms.FolderBrowserDialog();
 
@@ -1762,7 +1762,7 @@ namespace ImagePack
 
             Console.WriteLine("binPath : " + binFile);
 
-            if (binFile != "")
+            if (binFile != null)
             {
                 System.Windows.Forms.FolderBrowserDialog fd = new System.Windows.Forms.FolderBrowserDialog();
 
@@ -1952,7 +1952,7 @@ namespace ImagePack
 
             try
             {
-                if (binFile != "")
+                if (binFile != null)
                 {
                     var removableDrives = DriveInfo.GetDrives().Where(drive => drive.IsReady && drive.DriveType == DriveType.Removable);
                     List<DriveInfo> removableDrives_rst = removableDrives.ToList();
@@ -2155,7 +2155,7 @@ namespace ImagePack
             }
 
 
-            if (binFile != "")
+            if (binFile != null)
             {
                 var removableDrives = DriveInfo.GetDrives().Where(drive => drive.IsReady && drive.DriveType == DriveType.Removable);
                 List<DriveInfo> removableDrives_rst = removableDrives.ToList();

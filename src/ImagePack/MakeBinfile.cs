@@ -343,8 +343,7 @@ namespace ImagePack
       #region MakeImageBin
       /// <summary>
       /// Asks for a .Lst file and builds ACE_&lt;name&gt;.BIN. On cancel model is -1 and filename
-      /// stays "". Keys CENTER10 and CENTER10_BRD are not recognised here and are skipped like
-      /// unknown keys.
+      /// stays "".
       /// </summary>
       public void MakeImageBin(out int model, out string filename, out string lstFilename)
       {
@@ -429,6 +428,8 @@ namespace ImagePack
                   Model_ = Convert.ToInt32(tempString_[1]);
                } else if (tempString_[0].CompareTo("CENTER0") == 0) {
                   targetPicName_ = string.Format(@"Center0" + ext_);
+               } else if (tempString_[0].CompareTo("CENTER10") == 0) {
+                  targetPicName_ = string.Format(@"Center10" + ext_);
                } else if (tempString_[0].CompareTo("CENTER0_S") == 0) {
                   targetPicName_ = string.Format(@"Center0_S" + ext_);
                } else if (tempString_[0].CompareTo("CENTER1") == 0) {
@@ -451,6 +452,8 @@ namespace ImagePack
                   targetPicName_ = string.Format(@"LogoImg" + ext_);
                } else if (tempString_[0].CompareTo("CENTER0_BRD") == 0) {
                   targetPicName_ = string.Format(@"Center0_Brd" + ext_);
+               } else if (tempString_[0].CompareTo("CENTER10_BRD") == 0) {
+                  targetPicName_ = string.Format(@"Center10_Brd" + ext_);
                } else if (tempString_[0].CompareTo("CENTER0_S_BRD") == 0) {
                   targetPicName_ = string.Format(@"Center0_S_Brd" + ext_);
                } else if (tempString_[0].CompareTo("CENTER1_BRD") == 0) {
