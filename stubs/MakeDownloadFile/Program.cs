@@ -10,7 +10,7 @@ namespace MakeDownloadFile
    {
       static int Main()
       {
-         // MakeImageBin(List) start it in GenRmsPro, MakeExtraBin in GenRmsPro\BIN.
+         // MakeImageBin and MakeImageBinList start it in GenRmsPro, MakeExtraBin in GenRmsPro\BIN.
          string dir_ = Directory.GetCurrentDirectory();
          if (!File.Exists(Path.Combine(dir_, "MakeFile.ini"))) {
             dir_ = Path.Combine(dir_, "BIN");
