@@ -24,11 +24,12 @@ namespace ImagePack
          String DirPath_ = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "GenRmsPro");
          Directory.CreateDirectory(DirPath_);
 
-         List<string> items_ = File.Exists(Path.Combine(DirPath_, name)) ? GetItems(name) : new List<string>();
+         String HisFile_ = Path.Combine(DirPath_, name);
+         List<string> items_ = File.Exists(HisFile_) ? GetItems(name) : new List<string>();
          // An older copy of the same item is dropped, so each item stands once.
          items_.Remove(item);
          items_.Insert(0, item);
-         File.WriteAllLines(Path.Combine(DirPath_, name), items_);
+         File.WriteAllLines(HisFile_, items_);
       }
    }
 }

@@ -17,7 +17,11 @@ namespace ImagePack.Tests
 
       public void Dispose()
       {
-         File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "GenRmsPro", HisName));
+         // On .NET Framework File.Delete throws when the GenRmsPro folder doesn't exist yet.
+         string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "GenRmsPro", HisName);
+         if (File.Exists(path)) {
+            File.Delete(path);
+         }
       }
 
       [Fact]
