@@ -67,8 +67,13 @@ namespace ImagePack
                // Lists match only if the same drive names appear in the same order, so a change of
                // volume label alone does not refresh the box.
                if (!CompareLists(DriveList, newDriveList_)) {
-                  DriveList = newDriveList_;
-                  UpdateDriveList();
+                  // The list changes on the box's thread together with the box, so OK never
+                  // indexes a list the box doesn't show yet. A drive removed while its label is
+                  // read leaves the loop running, and the next poll rebuilds the box.
+                  try{
+                     DriveInfolistBox.Dispatcher.Invoke(new Action(() => { DriveList = newDriveList_; UpdateDriveList(); }));
+                  } catch (IOException) {
+                  }
                }
                Thread.Sleep(1000);
             }

@@ -783,7 +783,7 @@ namespace ImagePack
                 // 이미지 선택 체크
                 if (checkValidImage(out err) == false)
                 {
-                    System.Windows.MessageBox.Show("No images to save !");
+                    System.Windows.MessageBox.Show(err);
                     return false;
                 }
 
@@ -853,9 +853,9 @@ namespace ImagePack
                     brandSuffix = "_BRD";
                 }
 
-                // Slot 0 has four key forms. The EMV box picks CENTER0 when ticked and CENTER10
-                // when not, and only model index 3 adds "_S" when the swipe box is ticked. For
-                // example, an EMV-ticked brand list on index 3 with swipe ticked writes
+                // Slot 0 has three key forms. The EMV box picks CENTER0 when ticked and CENTER10
+                // when not, and only model index 3 with EMV ticked adds "_S" when the swipe box is
+                // ticked. For example, an EMV-ticked brand list on index 3 with swipe ticked writes
                 // "CENTER0_S_BRD".
                 if (chkAdv0.IsChecked == true)
                 {
@@ -884,10 +884,9 @@ namespace ImagePack
                         {
                             if (chkAdv0Swipe.IsChecked == true)
                             {
-                                // The open routine does not recognise the CENTER10_S and
-                                // CENTER10_S_BRD keys, so a list saved with them loads back
-                                // without slot 0.
-                                text = string.Format("CENTER10_S{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
+                                // There is no CENTER10_S key: the open routine and the package
+                                // builders know only CENTER10 for slot 0 without EMV.
+                                text = string.Format("CENTER10{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
                             }
                             else
                             {
@@ -1261,9 +1260,9 @@ namespace ImagePack
                 t.EndInit();
 
                 string curPath = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\GenRmsPro\\";
-                // The target name is built from the source name alone, so two sources with the
-                // same base name in different folders end up writing the same output file.
-                tgtfile = curPath + System.IO.Path.GetFileNameWithoutExtension(sourceFile);
+                // The target name is built from the source name and a hash of its folder, so two
+                // sources with the same base name in different folders write different files.
+                tgtfile = curPath + System.IO.Path.GetFileNameWithoutExtension(sourceFile) + "_" + System.IO.Path.GetDirectoryName(sourceFile).GetHashCode().ToString("X8");
 
                 try
                 {
@@ -1303,9 +1302,11 @@ namespace ImagePack
                         stream.Close();
                     }
                 }
-                catch (IOException)
+                catch (IOException e)
                 {
-
+                    // An empty path makes the caller's load fail, so the slot keeps its image.
+                    MessageBox.Show(e.Message);
+                    localPath = "";
                 }
             }
             else
@@ -1681,10 +1682,9 @@ namespace ImagePack
         /// <summary>
         /// The ACU5 layout puts the binary at the root of the target, and ACU6 puts it under an APP
         /// folder. The target path is joined without a separator, so it must end in a backslash, as
-        /// a drive root like "E:\" does. Every exception is swallowed, so a failed copy gives no
-        /// message.
+        /// a drive root like "E:\" does. A failed copy shows its message and returns false.
         /// </summary>
-        private void BinFileCopy(string binPath, string dargetPath, ACUVereion version)
+        private bool BinFileCopy(string binPath, string dargetPath, ACUVereion version)
         {
             try
             {
@@ -1710,7 +1710,7 @@ namespace ImagePack
                 else
                 {
                     MessageBox.Show("ACU Version Check.");
-                    return;
+                    return false;
                 }
 
                 Console.WriteLine(dstFilePath);
@@ -1721,15 +1721,17 @@ namespace ImagePack
 
                     // Answering No skips only the binary copy. The callers still go on to copy the
                     // other files.
-                    if (m2 == MessageBoxResult.No) return;
+                    if (m2 == MessageBoxResult.No) return true;
 
                 }
 
                 System.IO.File.Copy(file, dstFilePath, true);
+                return true;
             }
-            catch
+            catch (Exception e)
             {
-
+                MessageBox.Show(e.Message);
+                return false;
             }
         }
 
@@ -1835,7 +1837,7 @@ namespace ImagePack
                 }
             }
 
-            BinFileCopy(binPath, dirPath, ACUVereion.ACU5);
+            if (!BinFileCopy(binPath, dirPath, ACUVereion.ACU5)) return;
 
             try
             {
@@ -2012,11 +2014,11 @@ namespace ImagePack
                     strVersion = vt.ReturnValue1;
                     if (strVersion == "ACU5")
                     {
-                        BinFileCopy(binFile, dirPath, ACUVereion.ACU5);
+                        if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU5)) return;
                     }
                     else
                     {
-                        BinFileCopy(binFile, dirPath, ACUVereion.ACU6);
+                        if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU6)) return;
                     }
 
                     // update.acu file copy
@@ -2029,8 +2031,6 @@ namespace ImagePack
                         MessageBox.Show("update.acu File not exist");
                     }
 
-                    // This message is shown even if BinFileCopy failed, because that method hides
-                    // its own errors.
                     MessageBox.Show("File Copy Sucess !");
                 }
             }
@@ -2099,7 +2099,7 @@ namespace ImagePack
                 }
             }
 
-            BinFileCopy(binPath, dirPath, ACUVereion.ACU6);
+            if (!BinFileCopy(binPath, dirPath, ACUVereion.ACU6)) return;
 
 
             try
@@ -2202,7 +2202,7 @@ namespace ImagePack
                     }
                 }
 
-                BinFileCopy(binFile, dirPath, ACUVereion.ACU6);
+                if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU6)) return;
                 try
                 {
                     TXMBExeFileCopy(dirPath, ACUVereion.ACU6);

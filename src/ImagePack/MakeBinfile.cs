@@ -68,8 +68,10 @@ namespace ImagePack
 
          if (boEncrypt) {
             File.Copy(sourceFile_, WorkingDir_ + "CdlsBin.Dat", true);
+            File.SetAttributes(WorkingDir_ + "CdlsBin.Dat", FileAttributes.Normal);
          } else {
             File.Copy(sourceFile_, WorkingDir_ + "ExtraBin.Dat", true);
+            File.SetAttributes(WorkingDir_ + "ExtraBin.Dat", FileAttributes.Normal);
          }
 
          Process p_ = new Process();
@@ -105,6 +107,8 @@ namespace ImagePack
       /// </summary>
       public bool MakeImageBinList(out int model, out string filename, out string lstFilename, string listFilePath)
       {
+         StreamReader sr_ = null;
+         StreamWriter sw_ = null;
          try {
             filename = "";
             lstFilename = "";
@@ -144,8 +148,8 @@ namespace ImagePack
             }
 
             String tempMakeFileFullName_ = WorkingDir_ + string.Format(@"MakeFile.ini");
-            StreamReader sr_ = new StreamReader(sourceFile_);
-            StreamWriter sw_ = new StreamWriter(tempMakeFileFullName_);
+            sr_ = new StreamReader(sourceFile_);
+            sw_ = new StreamWriter(tempMakeFileFullName_);
 
             String ext_ = ".jpg";
             String line_ = sr_.ReadLine();
@@ -192,8 +196,8 @@ namespace ImagePack
                   #endregion BRANDNAME added
 
                   if (tempString_[0].CompareTo("MACHINETYPE") == 0) {
-                     // Convert.ToInt32 throws on a non-numeric value; here the outer catch turns
-                     // that into a false return with model 0.
+                     // Convert.ToInt32 throws on a non-numeric value; here the outer catch closes
+                     // the list and MakeFile.ini and returns false with model 0.
                      Model_ = Convert.ToInt32(tempString_[1]);
                   } else if (tempString_[0].CompareTo("CENTER0") == 0) {
                      targetPicName_ = string.Format(@"Center0" + ext_);
@@ -281,7 +285,7 @@ namespace ImagePack
             if (boSuccess_) {
                Process p_ = new Process();
                p_.StartInfo.FileName = MyPath_ + @"MakeDownloadFile.exe";
-               p_.StartInfo.WorkingDirectory = DirPath_;
+               p_.StartInfo.WorkingDirectory = WorkingDir_;
                p_.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
                p_.Start();
 
@@ -331,6 +335,10 @@ namespace ImagePack
             filename = null;
             return true;
          } catch (Exception e) {
+            if (sr_ != null)
+               sr_.Close();
+            if (sw_ != null)
+               sw_.Close();
             model = 0;
             filename = "";
             lstFilename = "";
@@ -480,6 +488,9 @@ namespace ImagePack
                if (targetPicName_.Length > 4) {
                   try {
                      File.Copy(sourcePicName_, WorkingDir_ + targetPicName_, true);
+                     // The copy keeps the source's read-only flag, which would make the recursive
+                     // delete of the staging folder throw.
+                     File.SetAttributes(WorkingDir_ + targetPicName_, FileAttributes.Normal);
                      sw_.WriteLine(@"Common\Img4SCR\" + targetPicName_);
                   } catch (System.IO.IOException) {
                      boSuccess_ = false;
@@ -497,7 +508,7 @@ namespace ImagePack
          if (boSuccess_) {
             Process p_ = new Process();
             p_.StartInfo.FileName = MyPath_ + @"MakeDownloadFile.exe";
-            p_.StartInfo.WorkingDirectory = DirPath_;
+            p_.StartInfo.WorkingDirectory = WorkingDir_;
             p_.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
             p_.Start();
 

@@ -10,11 +10,8 @@ namespace MakeDownloadFile
    {
       static int Main()
       {
-         // MakeImageBin and MakeImageBinList start it in GenRmsPro, MakeExtraBin in GenRmsPro\BIN.
+         // The builders start it in their staging folder, GenRmsPro\BIN.
          string dir_ = Directory.GetCurrentDirectory();
-         if (!File.Exists(Path.Combine(dir_, "MakeFile.ini"))) {
-            dir_ = Path.Combine(dir_, "BIN");
-         }
          string[] entries_ = File.ReadAllLines(Path.Combine(dir_, "MakeFile.ini"));
 
          // Each file is staged under the part of its package path after the last backslash,
