@@ -71,7 +71,7 @@ namespace ImagePack
                   // indexes a list the box doesn't show yet. A drive removed while its label is
                   // read leaves the loop running, and the next poll rebuilds the box.
                   try{
-                     DriveInfolistBox.Dispatcher.Invoke(new Action(() => { DriveList = newDriveList_; UpdateDriveList(); }));
+                     UpdateDriveList(newDriveList_);
                   } catch (IOException) {
                   }
                }
@@ -92,19 +92,20 @@ namespace ImagePack
          return true;
       }
 
-      private void UpdateDriveList()
+      private void UpdateDriveList(List<DriveInfo> list_)
       {
          if (DriveInfolistBox.Dispatcher.CheckAccess()) {
-            UpdateUI();
+            UpdateUI(list_);
          } else {
             // The poll runs on its own thread, so the list box is reached only through its
             // dispatcher; Invoke holds the poller until the box is rebuilt.
-            DriveInfolistBox.Dispatcher.Invoke(new Action(UpdateUI));
+            DriveInfolistBox.Dispatcher.Invoke(new Action(() => UpdateUI(list_)));
          }
       }
 
-      private void UpdateUI()
+      private void UpdateUI(List<DriveInfo> list_)
       {
+         DriveList = list_;
          DriveInfolistBox.Items.Clear();
          foreach (DriveInfo drive in DriveList) {
             DriveInfolistBox.Items.Add(drive.Name + "  " + drive.VolumeLabel);
