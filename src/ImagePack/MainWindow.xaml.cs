@@ -1637,7 +1637,7 @@ namespace ImagePack
                 fd.RootFolder = Environment.SpecialFolder.MyComputer;
                 if (fd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    BinFileCopy(binPath, fd.SelectedPath, ACUVereion.ACU5 );
+                    BinFileCopy(binPath, fd.SelectedPath, ACUVersion.ACU5 );
                 }
             }
         }
@@ -1645,11 +1645,11 @@ namespace ImagePack
         /*
          * Copy TXMB.exe file
          */
-        private void TXMBExeFileCopy( string dargetPath, ACUVereion version)
+        private void TXMBExeFileCopy( string targetPath, ACUVersion version)
         {
             string curPath = "";
 
-            if (version == ACUVereion.ACU5)
+            if (version == ACUVersion.ACU5)
             {
                 curPath = System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\ACU5\\";
             }
@@ -1660,7 +1660,7 @@ namespace ImagePack
             string fileName = "TxMB.exe";
 
             string srcFilePath = curPath + fileName;
-            string dstFilePath = dargetPath + fileName;
+            string dstFilePath = targetPath + fileName;
 
             System.IO.File.Copy(srcFilePath, dstFilePath, true);
         }
@@ -1668,13 +1668,13 @@ namespace ImagePack
         /// <summary>
         /// update.acu is shared by both versions and is taken from the executable's own folder.
         /// </summary>
-        private void UpdateACUFileCopy(string dargetPath)
+        private void UpdateACUFileCopy(string targetPath)
         {
             string curPath = System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\";
             string fileName = "update.acu";
 
             string srcFilePath = curPath + fileName;
-            string dstFilePath = dargetPath + fileName;
+            string dstFilePath = targetPath + fileName;
 
             System.IO.File.Copy(srcFilePath, dstFilePath, true);
         }
@@ -1684,7 +1684,7 @@ namespace ImagePack
         /// folder. The target path is joined without a separator, so it must end in a backslash, as
         /// a drive root like "E:\" does. A failed copy shows its message and returns false.
         /// </summary>
-        private bool BinFileCopy(string binPath, string dargetPath, ACUVereion version)
+        private bool BinFileCopy(string binPath, string targetPath, ACUVersion version)
         {
             try
             {
@@ -1694,13 +1694,13 @@ namespace ImagePack
                 string dstFilePath;
 
                 //Select Version 
-                if (version == ACUVereion.ACU5)
+                if (version == ACUVersion.ACU5)
                 {
-                    dstFilePath = dargetPath + fi.Name;
+                    dstFilePath = targetPath + fi.Name;
                 }
-                else if (version == ACUVereion.ACU6)
+                else if (version == ACUVersion.ACU6)
                 {
-                    string appPath = dargetPath + "APP\\";
+                    string appPath = targetPath + "APP\\";
                     if (!System.IO.Directory.Exists(appPath))
                     {
                         System.IO.Directory.CreateDirectory(appPath);
@@ -1771,7 +1771,7 @@ namespace ImagePack
                 fd.RootFolder = Environment.SpecialFolder.MyComputer;
                 if (fd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    BinFileCopy( binFile, fd.SelectedPath, ACUVereion.ACU5 );
+                    BinFileCopy( binFile, fd.SelectedPath, ACUVersion.ACU5 );
                 }
             }
 
@@ -1837,11 +1837,11 @@ namespace ImagePack
                 }
             }
 
-            if (!BinFileCopy(binPath, dirPath, ACUVereion.ACU5)) return;
+            if (!BinFileCopy(binPath, dirPath, ACUVersion.ACU5)) return;
 
             try
             {
-                TXMBExeFileCopy(dirPath, ACUVereion.ACU5);
+                TXMBExeFileCopy(dirPath, ACUVersion.ACU5);
             }
             catch
             {
@@ -2014,11 +2014,11 @@ namespace ImagePack
                     strVersion = vt.ReturnValue1;
                     if (strVersion == "ACU5")
                     {
-                        if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU5)) return;
+                        if (!BinFileCopy(binFile, dirPath, ACUVersion.ACU5)) return;
                     }
                     else
                     {
-                        if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU6)) return;
+                        if (!BinFileCopy(binFile, dirPath, ACUVersion.ACU6)) return;
                     }
 
                     // update.acu file copy
@@ -2099,12 +2099,12 @@ namespace ImagePack
                 }
             }
 
-            if (!BinFileCopy(binPath, dirPath, ACUVereion.ACU6)) return;
+            if (!BinFileCopy(binPath, dirPath, ACUVersion.ACU6)) return;
 
 
             try
             {
-                TXMBExeFileCopy(dirPath, ACUVereion.ACU6);
+                TXMBExeFileCopy(dirPath, ACUVersion.ACU6);
             }
             catch
             {
@@ -2202,10 +2202,10 @@ namespace ImagePack
                     }
                 }
 
-                if (!BinFileCopy(binFile, dirPath, ACUVereion.ACU6)) return;
+                if (!BinFileCopy(binFile, dirPath, ACUVersion.ACU6)) return;
                 try
                 {
-                    TXMBExeFileCopy(dirPath, ACUVereion.ACU6);
+                    TXMBExeFileCopy(dirPath, ACUVersion.ACU6);
                 }
                 catch
                 {
@@ -2284,7 +2284,7 @@ namespace ImagePack
 
         public IMAGE_NAME imgList = new IMAGE_NAME();
 
-        public enum ACUVereion : int
+        public enum ACUVersion : int
         {
             ACU5 = 0, ACU6 = 1
         };

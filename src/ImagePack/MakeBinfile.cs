@@ -560,14 +560,14 @@ namespace ImagePack
       }
 
       /// <summary>
-      /// The target is concatenated, so dargetPath must end with a separator: "E:\" with "A.BIN"
+      /// The target is concatenated, so targetPath must end with a separator: "E:\" with "A.BIN"
       /// gives "E:\A.BIN". An existing file is overwritten.
       /// </summary>
-      private void BinFileCopy(string binPath, string dargetPath)
+      private void BinFileCopy(string binPath, string targetPath)
       {
           FileInfo topFileInfo_ = new FileInfo(binPath);
           string sourceFile_ = binPath;
-          string BinData_ = dargetPath + topFileInfo_.Name;
+          string BinData_ = targetPath + topFileInfo_.Name;
           File.Copy(sourceFile_, BinData_, true);
       } 
    }
