@@ -1003,11 +1003,11 @@ namespace ImagePack
             }
 
             // Make .BIN file
-            int filesize;
-            string Crc32;
+            int model;
+            string lstFilename;
             MakeBinfile bf = new MakeBinfile();
 
-            ret = bf.MakeImageBinList( out filesize, out Crc32, out binFile, filename );
+            ret = bf.MakeImageBinList( out model, out binFile, out lstFilename, filename );
             if (ret == false)
             {
                 MessageBox.Show("BIN File Save Fail");
@@ -1614,10 +1614,10 @@ namespace ImagePack
         {
             MakeBinfile makebin = new MakeBinfile();
 
-            int filesize;
-            string Crc32, binFile;
+            int model;
+            string lstFilename, binFile;
 
-            makebin.MakeImageBin( out filesize, out Crc32, out binFile );
+            makebin.MakeImageBin( out model, out binFile, out lstFilename );
 
         }
 
@@ -1749,13 +1749,11 @@ namespace ImagePack
             }
 
             // Make .BIN file
-            int filesize;
-            string Crc32;
+            int model;
+            string lstFilename;
             MakeBinfile bf = new MakeBinfile();
 
-            // The order of the out parameters here differs from ButtonSave_Click, so binFile and
-            // Crc32 receive swapped values in one of the two calls, depending on the signature.
-            res = bf.MakeImageBinList(out filesize, out binFile, out Crc32, filename );
+            res = bf.MakeImageBinList(out model, out binFile, out lstFilename, filename );
             if (res == false)
             {
                 MessageBox.Show("BIN File Save Fail");
@@ -1940,12 +1938,12 @@ namespace ImagePack
             }
 
             // Make image .bin file
-            int filesize;
-            string Crc32, binFile;
+            int model;
+            string lstFilename, binFile;
             MakeBinfile bf = new MakeBinfile();
 
             // The binary is built from the list file on disk, not from the state of the window.
-            flg = bf.MakeImageBinList(out filesize, out binFile, out Crc32, filename );
+            flg = bf.MakeImageBinList(out model, out binFile, out lstFilename, filename );
             if (flg == false)
             {
                 MessageBox.Show("BIN File Save Fail");
@@ -2144,10 +2142,10 @@ namespace ImagePack
             }
 
             // Make .BIN file
-            int filesize;
-            string Crc32, binFile;
+            int model;
+            string lstFilename, binFile;
             MakeBinfile bf = new MakeBinfile();
-            res = bf.MakeImageBinList(out filesize, out binFile, out Crc32, filename );
+            res = bf.MakeImageBinList(out model, out binFile, out lstFilename, filename );
             if (res == false)
             {
                 MessageBox.Show("BIN File Save Fail");
