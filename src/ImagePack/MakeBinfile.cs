@@ -52,9 +52,9 @@ namespace ImagePack
 
          // Named after the source, e.g. "Shop.Rcb" gives "BravoVia\Shop.BIN". Deleting an old copy
          // first keeps File.Move below from throwing on an existing target.
-         String MakeFileIniFileName_ = DirPath_ + System.IO.Path.GetFileNameWithoutExtension(sourceFile_) + ".BIN";
-         if (File.Exists(MakeFileIniFileName_))
-            File.Delete(MakeFileIniFileName_);
+         String BinFileFullName_ = DirPath_ + System.IO.Path.GetFileNameWithoutExtension(sourceFile_) + ".BIN";
+         if (File.Exists(BinFileFullName_))
+            File.Delete(BinFileFullName_);
 
          String tempMakeFileFullName_ = WorkingDir_ + string.Format(@"MakeFile.ini");
          StreamWriter sw_ = new StreamWriter(tempMakeFileFullName_);
@@ -87,11 +87,11 @@ namespace ImagePack
          }
          // ACE.BIN's presence is the only success signal; the exit code is not read.
          if (System.IO.File.Exists(WorkingDir_ + "ACE.BIN")) {
-            System.IO.File.Move(WorkingDir_ + "ACE.BIN", MakeFileIniFileName_);
+            System.IO.File.Move(WorkingDir_ + "ACE.BIN", BinFileFullName_);
             // The staging folder is removed on both paths, so each build starts from an empty
             // folder.
             Directory.Delete(WorkingDir_, true);
-            filename = MakeFileIniFileName_;
+            filename = BinFileFullName_;
             return;
          } else {
             Directory.Delete(WorkingDir_, true);
@@ -131,19 +131,19 @@ namespace ImagePack
             }
 
             // "Menu.Lst" gives "BravoVia\ACE_Menu.BIN".
-            String MakeFileIniFileName_ = DirPath_ + "ACE_" + System.IO.Path.GetFileNameWithoutExtension(sourceFile_) + ".BIN";
-            if (File.Exists(MakeFileIniFileName_)) {
-               FileInfo fi = new FileInfo(MakeFileIniFileName_);
+            String BinFileFullName_ = DirPath_ + "ACE_" + System.IO.Path.GetFileNameWithoutExtension(sourceFile_) + ".BIN";
+            if (File.Exists(BinFileFullName_)) {
+               FileInfo fi = new FileInfo(BinFileFullName_);
                // A read-only package is not overwritten; the build stops and the staging folder is
                // removed first.
                if (fi.IsReadOnly) {
-                  MessageBox.Show(MakeFileIniFileName_ + " file attribute is readonly", "confirm");
+                  MessageBox.Show(BinFileFullName_ + " file attribute is readonly", "confirm");
                   model = -1;
                   filename = null;
                   Directory.Delete(WorkingDir_, true);
                   return false;
                } else {
-                  File.Delete(MakeFileIniFileName_);
+                  File.Delete(BinFileFullName_);
                }
             }
 
@@ -293,7 +293,7 @@ namespace ImagePack
                   p_.WaitForExit(500);
                }
                if (System.IO.File.Exists(WorkingDir_ + "ACE.BIN")) {
-                  System.IO.File.Move(WorkingDir_ + "ACE.BIN", MakeFileIniFileName_);
+                  System.IO.File.Move(WorkingDir_ + "ACE.BIN", BinFileFullName_);
 
                   //  READ ONLY ATTRIBTUE MADE TO ACTIVE  
                   DirectoryInfo di = new System.IO.DirectoryInfo(WorkingDir_);
@@ -308,7 +308,7 @@ namespace ImagePack
 
                   Directory.Delete(WorkingDir_, true);
                   model = Model_;
-                  filename = MakeFileIniFileName_;
+                  filename = BinFileFullName_;
                   return true;
                }
             } else {
@@ -388,10 +388,9 @@ namespace ImagePack
             Directory.CreateDirectory(WorkingDir_);
          }
 
-         String tempFileName = System.IO.Path.GetFileNameWithoutExtension(sourceFile_);
-         String MakeFileIniFileName_ = DirPath_ + "ACE_" + tempFileName + ".BIN";
-         if (File.Exists(MakeFileIniFileName_))
-            File.Delete(MakeFileIniFileName_);
+         String BinFileFullName_ = DirPath_ + "ACE_" + System.IO.Path.GetFileNameWithoutExtension(sourceFile_) + ".BIN";
+         if (File.Exists(BinFileFullName_))
+            File.Delete(BinFileFullName_);
 
          String tempMakeFileFullName_ = WorkingDir_ + string.Format(@"MakeFile.ini");
          StreamReader sr_ = new StreamReader(sourceFile_);
@@ -516,10 +515,10 @@ namespace ImagePack
                p_.WaitForExit(500);
             }
             if (System.IO.File.Exists(WorkingDir_ + "ACE.BIN")) {
-               System.IO.File.Move(WorkingDir_ + "ACE.BIN", MakeFileIniFileName_);
+               System.IO.File.Move(WorkingDir_ + "ACE.BIN", BinFileFullName_);
                Directory.Delete(WorkingDir_, true);
                model = Model_;
-               filename = MakeFileIniFileName_;
+               filename = BinFileFullName_;
                return;
             }
          } else {
