@@ -55,7 +55,7 @@ namespace ImagePack
             string dir;
             try
             {
-                l = (List<string>)StringHis.GetItems("OpenPath.his");
+                l = StringHis.GetItems("OpenPath.his");
             }
             catch
             {
@@ -78,7 +78,7 @@ namespace ImagePack
                     }
                     catch
                     {
-                        dir = dir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\GenRmsPro\\";
+                        dir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\GenRmsPro\\";
                     }
                 }
             }
@@ -1029,7 +1029,7 @@ namespace ImagePack
 
             try
             {
-                l = (List<string>)StringHis.GetItems("LoadImgPath.his");
+                l = StringHis.GetItems("LoadImgPath.his");
             }
             catch
             {
@@ -1051,7 +1051,7 @@ namespace ImagePack
                     }
                     catch
                     {
-                        dir = dir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\GenRmsPro\\";
+                        dir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\GenRmsPro\\";
                     }
                 }
             }
@@ -2245,8 +2245,8 @@ namespace ImagePack
 
         private void MenuItemAboutWindow_Click(object sender, RoutedEventArgs e)
         {
-            AboutWindow test = new AboutWindow() ;
-            test.ShowDialog();
+            AboutWindow about = new AboutWindow();
+            about.ShowDialog();
         }
 
         private void chkEMVType_Click(object sender, RoutedEventArgs e)
