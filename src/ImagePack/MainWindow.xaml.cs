@@ -880,23 +880,9 @@ namespace ImagePack
                     }
                     else
                     {
-                        if (cboScrType.SelectedIndex == 3)
-                        {
-                            if (chkAdv0Swipe.IsChecked == true)
-                            {
-                                // There is no CENTER10_S key: the open routine and the package
-                                // builders know only CENTER10 for slot 0 without EMV.
-                                text = string.Format("CENTER10{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
-                            }
-                            else
-                            {
-                                text = string.Format("CENTER10{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
-                            }
-                        }
-                        else
-                        {
-                            text = string.Format("CENTER10{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
-                        }
+                        // There is no CENTER10_S key: the open routine and the package builders
+                        // know only CENTER10 for slot 0 without EMV, whatever the swipe box says.
+                        text = string.Format("CENTER10{1}\t=\t{0}", imgList.strAdv0File, brandSuffix);
                         tw.WriteLine(text);
                     }
                 }
